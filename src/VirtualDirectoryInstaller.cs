@@ -43,15 +43,15 @@ namespace CreateVirtualDirectory
 								newVirtualDir.Properties["Path"].Insert(0, @"c:\Program files\TelsaVel\DranotraServer\");
 							else
 							{
-								string args2 = args[0];
+								string path = args[0];
 								// Strips one quote from each end, so a quoted C:\App\ becomes
 								// C:\App\.
-								if(args2[0] == '"')
-									args2 = args2.Substring(1, args2.Length-1);
-								if(args2[args2.Length-1] == '"')
-									args2 =args2.Substring(0, args2.Length-1);
+								if(path[0] == '"')
+									path = path.Substring(1, path.Length-1);
+								if(path[path.Length-1] == '"')
+									path =path.Substring(0, path.Length-1);
 								
-								newVirtualDir.Properties["Path"].Insert(0, args2);
+								newVirtualDir.Properties["Path"].Insert(0, path);
 							}
 
 							
